@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BeltInfo : MonoBehaviour
+{
+    public float velocity;
+}
