@@ -23,7 +23,7 @@ public static class Engine
             b.started = true;
             Send(b, "Start");
         }
-        var cs = GameObject.all.SelectMany(g => g.parts).OfType<Collider2D>().Where(c => c.enabled).ToList();
+        var cs = Colliders().ToList();
         var now = (from i in Enumerable.Range(0, cs.Count) from j in Enumerable.Range(i + 1, cs.Count - i - 1) where cs[i].bounds.Intersects(cs[j].bounds) select (cs[i], cs[j], cs[i].isTrigger || cs[j].isTrigger)).ToHashSet();
         var gone = contacts.Except(now).ToList();
         var come = now.Except(contacts).ToList();
@@ -60,6 +60,8 @@ public static class Engine
         doomed.Clear();
         contacts.Clear();
     }
+
+    internal static IEnumerable<Collider2D> Colliders() => GameObject.all.SelectMany(g => g.parts).OfType<Collider2D>().Where(c => c.enabled);
 
     static List<MonoBehaviour> Behaviours() => GameObject.all.SelectMany(g => g.parts).OfType<MonoBehaviour>().ToList();
 

@@ -69,6 +69,6 @@ public static class Physics2D
     public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance, int layerMask)
     {
         var box = new Bounds(origin + direction * (distance / 2), new Vector2(size.x + Math.Abs(direction.x) * distance, size.y + Math.Abs(direction.y) * distance));
-        return new RaycastHit2D { collider = GameObject.all.SelectMany(g => g.parts).OfType<Collider2D>().FirstOrDefault(c => c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 && c.bounds.Intersects(box)) };
+        return new RaycastHit2D { collider = Engine.Colliders().FirstOrDefault(c => (layerMask & 1 << c.gameObject.layer) != 0 && c.bounds.Intersects(box)) };
     }
 }
