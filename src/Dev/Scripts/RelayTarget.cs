@@ -36,7 +36,7 @@ public class RelayTarget : MonoBehaviour
         {
             return;
         }
-        Translate();
+        Flip();
         if (picked != null)
         {
             Follow();
@@ -44,10 +44,10 @@ public class RelayTarget : MonoBehaviour
         if (Input.GetKeyDown(key))
         {
             // 抓起或释放
-            Try();
+            PickOrDrop();
         }
     }
-    private void Translate()
+    private void Flip()
     {
         // 翻转
         v = rigid.velocity.x;
@@ -68,7 +68,7 @@ public class RelayTarget : MonoBehaviour
         Vector2 target = new Vector2(transform.position.x, transform.position.y);
         rb.MovePosition(Vector2.Lerp(rb.position, target, 10f * Time.deltaTime));
     }
-    private void Try()
+    private void PickOrDrop()
     {
         if (picked == null)
         {
