@@ -25,9 +25,9 @@ public class CameraCtrl : MonoBehaviour
         Vector2 position1 = gameCtrl.heros[1].GetComponent<Rigidbody2D>().position;
         float distanceBetween = Vector2.Distance(position0, position1);
         targetPosition = (position0 + position1) / 2f;
-        Vector2 temp = Vector2.Lerp(new Vector2(transform.position.x, transform.position.y), targetPosition, followSpeed * Time.deltaTime);
+        Vector2 position = Vector2.Lerp(new Vector2(transform.position.x, transform.position.y), targetPosition, followSpeed * Time.deltaTime);
         targetSize = (distanceBetween <= 7f ? 7f : distanceBetween);
-        transform.position = new Vector3(temp.x, temp.y, -10f);
+        transform.position = new Vector3(position.x, position.y, -10f);
         GetComponent<Camera>().orthographicSize = Mathf.Lerp(GetComponent<Camera>().orthographicSize, targetSize, zoomSpeed * Time.deltaTime);
     }
 }

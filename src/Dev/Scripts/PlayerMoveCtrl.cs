@@ -70,11 +70,11 @@ public class PlayerMoveCtrl : MonoBehaviour
     }
     private bool IsGrounded()
     {
-        float extraHeightText = .01f;
-        int temp = gameObject.layer;
+        float extraHeight = .01f;
+        int layer = gameObject.layer;
         gameObject.layer = 2;
-        RaycastHit2D raycastHit = Physics2D.BoxCast(cl.bounds.center, cl.bounds.size, 0f, Vector2.down, extraHeightText, groundLayerMask);
-        gameObject.layer = temp;
+        RaycastHit2D raycastHit = Physics2D.BoxCast(cl.bounds.center, cl.bounds.size, 0f, Vector2.down, extraHeight, groundLayerMask);
+        gameObject.layer = layer;
         if (raycastHit.collider != null)
         {
             return true;
